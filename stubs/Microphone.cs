@@ -43,6 +43,7 @@ public class AudioClip : Object
                 samples = new float[Math.Min(BitConverter.ToInt32(bytes, at + 4), bytes.Length - at - 8) / 2];
                 for (int i = 0; i < samples.Length; i++)
                     samples[i] = BitConverter.ToInt16(bytes, at + 8 + 2 * i) / 32768f;
+                break;
             }
         }
     }
