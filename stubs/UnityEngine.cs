@@ -229,11 +229,11 @@ public static class Engine
         // A physics step every 0.02 s: five to six frames.
         for (Time.deltaTime = StepTime; steps * 6 < frames * 5; steps++)
         {
-            Broadcast("FixedUpdate");
+            Broadcast(Active(), "FixedUpdate");
             Active().OfType<Rigidbody>().ToList().ForEach(Step);
         }
         Time.deltaTime = FrameTime;
-        Broadcast("Update");
+        Broadcast(Active(), "Update");
         Time.time = frames * FrameTime;
         SceneManagement.SceneManager.EndOfFrame();
     }
@@ -242,7 +242,8 @@ public static class Engine
 
     static bool Alive(Component component) => objects.Contains(component.gameObject) && component.gameObject.activeSelf;
 
-    static void Broadcast(string message) => Active().ToList().ForEach(component => Send(component, message));
+    static void Broadcast(IEnumerable<Component> components, string message, Collider other = null) =>
+        components.ToList().ForEach(component => Send(component, message, other));
 
     static void Step(Rigidbody body)
     {
@@ -261,15 +262,12 @@ public static class Engine
             else if (!body.contacts.Contains(other))
             {
                 body.contacts.Add(other);
-                SendAll(body.gameObject, other.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter", other);
+                Broadcast(body.gameObject.components, other.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter", other);
             }
             else if (other.isTrigger)
-                SendAll(body.gameObject, "OnTriggerStay", other);
+                Broadcast(body.gameObject.components, "OnTriggerStay", other);
         }
     }
-
-    static void SendAll(GameObject target, string message, Collider other) =>
-        target.components.ToList().ForEach(component => Send(component, message, other));
 
     /// <summary>Calls the component's method of that name, if it has one.</summary>
     static void Send(Component component, string message, object argument = null)
