@@ -1,5 +1,7 @@
 using UnityEngine;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 
 
 public class Menu : MonoBehaviour
@@ -20,7 +22,11 @@ public class Menu : MonoBehaviour
     public void Quit()
     {
         // EditorApplication only works inside the editor; a standalone build cannot reference it.
+#if UNITY_EDITOR
         EditorApplication.isPlaying = false;
+#else
+        Application.Quit();
+#endif
     }
 
     /// <summary>
